@@ -52,6 +52,9 @@ public class AppUtils : MonoBehaviour
     public static string main_video_id = "YOUR_MAIN_VIDEO_PLACEMENT_ID";
     public static string game_banner_id = "YOUR_GAME_BANNER_PLACEMENT_ID";
 
+    //商店页面
+    public static string store_url = "https://play.google.com/store/apps/details?id=com.melvelin.angryballs";
+
 
     //Call from unity
     void Awake()
@@ -328,7 +331,7 @@ public class AppUtils : MonoBehaviour
 
     public void Share(){
         FB.ShareLink(
-        new System.Uri("https://play.google.com/store/apps/details?id=com.melvelin.angryballs"),
+        new System.Uri(store_url),
         "Bouncy Ball-drop blocks",
         "WOW! I just get unbelievable combos in Bouncy Ball-drop blocks!  Try to challenge!");
     }

@@ -14,6 +14,9 @@ public partial class LORVOTEC : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        Social.localUser.Authenticate(success => Debug.Log("Authenticate " + success));
+        IronSource.Agent.loadInterstitial();
+
         switch (Application.platform)
         {
             case RuntimePlatform.Android:

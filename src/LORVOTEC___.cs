@@ -18,24 +18,50 @@ public partial class LORVOTEC
          {
              GameData.ShareCount++;
          });
+        FB.ShareLink(new Uri(AppUtils.store_url), callback: result =>
+        {
+            if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
+            {
+                cbi.Run(CallBackManager.ShareResult.失败.ToString());
+            }
+            else
+            {
+                cbi.Run(CallBackManager.ShareResult.成功.ToString());
+            }
+        });
     }
 
     #region banner
 
     public static void ShowRanking(string id)
     {
+        Social.ShowLeaderboardUI();
     }
 
     public static void SubmitScore(string id, long score)
     {
+        Social.ReportScore(score, id, success => Debug.Log("ReportScore " + success));
     }
 
     public static void ShowBanner(bool show)
     {
+        if (show)
+        {
+            IronSource.Agent.loadBanner(IronSourceBannerSize.BANNER, IronSourceBannerPosition.BOTTOM);
+        }
+        else
+        {
+            IronSource.Agent.destroyBanner();
+        }
     }
 
     public static void ShowInterstitial(CallBackInfo cbi = null)
     {
+        if (IronSource.Agent.isInterstitialReady())
+        {
+            IronSource.Agent.showInterstitial();
+        }
+        IronSource.Agent.loadInterstitial();
     }
 
     public static void ShowRewardedVideo(CallBackInfo cbi)

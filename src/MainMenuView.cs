@@ -173,6 +173,7 @@ public class MainMenuView : View<MainMenuView>
 
     public void Comment()
     {
+        Application.OpenURL(AppUtils.store_url);
     }
 
     /// <summary>

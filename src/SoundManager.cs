@@ -128,6 +128,8 @@ public class SoundManager : MonoBehaviour
         {
             Sounds[(SoundType)i] = Resources.Load<AudioClip>("AudioClip/" + (SoundType)i);
         }   
+
+        PlayBGM();
     }
 
     /// <summary>
