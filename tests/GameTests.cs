@@ -50,19 +50,18 @@ public class GameTests
     [Fact]
     public void AShotHitsTheLowestBlocksOfItsColumn()
     {
-        StartWith(Scene.Progress(3, 5, 1, false, (2, 3, 1), (1, 3, 1), (0, 3, 5), (0, 4, 9)));
+        // Two of the three balls break a block each; the third finds none left.
+        StartWith(Scene.Progress(3, 5, 1, false, (2, 3, 1), (1, 3, 1), (0, 4, 9)));
         Scene.Do("tap 0.5");
-
-        Assert.Equal(8, GameControl2.Instance.score);
-        Assert.Equal(4, GameControl2.Instance.passRow);
-        Assert.Equal("4,8,2,0", GameData.GameProgress.Substring(0, 7));
-        Assert.Equal(0, Scene.Block(3, 3));
-        Assert.Equal(4, Scene.Block(1, 3));
+        Assert.Equal("4,7,2,0", GameData.GameProgress.Substring(0, 7));
+        Assert.Equal(0, Scene.Block(2, 3) + Scene.Block(3, 3));
         Assert.Equal(9, Scene.Block(1, 4));
 
-        // An empty column takes no hits.
-        Scene.Do("tap 0");
-        Assert.Equal(8, GameControl2.Instance.score);
+        // Four balls take four hits off the lowest block, breaking none; the best combo stays.
+        Scene.Do("tap 0.65");
+        Assert.Equal("5,11,2,0", GameData.GameProgress.Substring(0, 8));
+        Assert.Equal(5, Scene.Block(2, 4));
+        Assert.Equal(11, GameControl2.Instance.score);
     }
 
     [Fact]
