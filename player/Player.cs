@@ -77,8 +77,8 @@ public static class Player
         var canvas = MyCanvas.Main == null ? null : MyCanvas.Main.transform;
         var top = canvas == null ? null : Enumerable.Range(0, canvas.childCount).Select(i => canvas.GetChild(canvas.childCount - 1 - i).gameObject)
             .FirstOrDefault(o => o.activeSelf && (o.GetComponent<CanvasGroup>() == null || o.GetComponent<CanvasGroup>().blocksRaycasts));
-        var method = top == null ? null : top.GetComponents<MonoBehaviour>().Select(b => b.GetType().GetMethod(name, Type.EmptyTypes)).FirstOrDefault(m => m != null);
-        if (method == null)
+        var behaviour = top == null ? null : top.GetComponents<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(name, Type.EmptyTypes) != null);
+        if (behaviour == null)
         {
             Input.PressButton(name);
             return;
@@ -92,7 +92,7 @@ public static class Player
         }
         try
         {
-            method.Invoke(top.GetComponents<MonoBehaviour>().First(method.DeclaringType.IsInstanceOfType), null);
+            behaviour.GetType().GetMethod(name, Type.EmptyTypes).Invoke(behaviour, null);
         }
         catch (TargetInvocationException e)
         {
