@@ -74,7 +74,7 @@ public class ViewTransition : MonoBehaviour
 				Instance.fadeTween.Kill();
 			Instance.toDo = todo;
 			// The duration scales with the alpha left to go: from 0.6 it takes 0.4 * 0.25 = 0.1 s.
-			Instance.canvasGroup.DOFade(1, (1 - Instance.canvasGroup.alpha) * FadeTime).SetUpdate(true).OnComplete(() => {
+			Instance.fadeTween = Instance.canvasGroup.DOFade(1, (1 - Instance.canvasGroup.alpha) * FadeTime).SetUpdate(true).OnComplete(() => {
 				Instance.CompleteToDo();
 
 			});
