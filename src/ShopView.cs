@@ -44,12 +44,13 @@ public class ShopView : View<ShopView>
 	void Start () {
 		base.Start();
 
+        RemainTime();
+
         if (GameData.VideoAvailable == 1)
         {
             AppUtils.Instance.LoadVedio(AppUtils.shop_video_id);
         }
 
-        RemainTime();
         StartCoroutine(CountDown());
 
         Refresh();
@@ -73,6 +74,10 @@ public class ShopView : View<ShopView>
         else
         {
             RemainTime();
+            if (GameData.VideoAvailable == 1)
+            {
+                AppUtils.Instance.LoadVedio(AppUtils.shop_video_id);
+            }
             Refresh();
         }
     }

@@ -60,6 +60,7 @@ public class ShopTests
 
         Open(() => Locked(0, 30, 30));
         Assert.Equal(1, GameData.VideoAvailable);
+        Assert.Contains("AdController.loadVideo(YOUR_SHOP_VIDEO_PLACEMENT_ID)", Scene.Output);
 
         // Away while paused: the close time is saved on pause and taken off on resume.
         var shop = Open(() => Locked(1, 0, 0));
@@ -67,6 +68,9 @@ public class ShopTests
         GameData.LastDate = DateTime.Now.AddMinutes(-20).Ticks.ToString();
         Scene.Do("resume");
         Assert.Equal("Remain 0h 40m to unlock", shop.VideoRemainText.GetComponent<Text>().text);
+        Scene.Do("pause");
+        GameData.LastDate = DateTime.Now.AddMinutes(-40).Ticks.ToString();
+        Assert.Contains("AdController.loadVideo(YOUR_SHOP_VIDEO_PLACEMENT_ID)", Scene.Do("resume"));
     }
 
     [Fact]
