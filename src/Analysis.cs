@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using Facebook.Unity;
@@ -16,10 +17,9 @@ public class Analysis : MonoBehaviour
     {
         // The default string parses to the year 1, so the first call of LogGoldNumEvent always
         // counts as a new day.
-        get { return Convert.ToDateTime(PlayerPrefs.GetString("LastTimeDate", "001/1/1 00:00:00")); }
-        // Stored with the current culture's date format and read back with the same, so changing
-        // device culture can break parsing.
-        set { PlayerPrefs.SetString("LastTimeDate", value.ToString()); }
+        get { return Convert.ToDateTime(PlayerPrefs.GetString("LastTimeDate", "001/1/1 00:00:00"), CultureInfo.InvariantCulture); }
+        // Stored and read back in the invariant culture, so a change of device culture still parses.
+        set { PlayerPrefs.SetString("LastTimeDate", value.ToString(CultureInfo.InvariantCulture)); }
     }
 
     /// <summary>
