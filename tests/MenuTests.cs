@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,13 @@ public class MenuTests
 
         // The coin totals go out once a calendar day.
         Assert.DoesNotContain("GoldNum", Scene.Do("click Shop", "click ReturnLastView"));
+
+        // The day is saved under one device culture and read back under another.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Scene.Start(prefs: () => { Analysis.LastTimeDate = DateTime.Now.Date; CultureInfo.CurrentCulture = new CultureInfo("en-US"); });
+        CultureInfo.CurrentCulture = culture;
+        Assert.DoesNotContain("GoldNum", Scene.Output);
     }
 
     [Fact]
@@ -151,5 +159,13 @@ public class MenuTests
         Engine.Run(0.3);
         Assert.Equal("now,later,fade,end", log);
         Assert.True(ViewTransition.Instance == null);
+
+        // Two fades in a row on a fading overlay run the last action once.
+        ViewTransition.Fade(() => log += ",a");
+        Engine.Step();
+        ViewTransition.Fade(() => log += ",b");
+        ViewTransition.Fade(() => log += ",c");
+        Engine.Run(1);
+        Assert.Equal("now,later,fade,end,c", log);
     }
 }
