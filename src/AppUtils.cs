@@ -238,7 +238,7 @@ public class AppUtils : MonoBehaviour
             adController.CallStatic("playVideo", placementId);
 
         }
-        else if (!AD_MODE)
+        else
         {
             Debug.Log("isRewardedVideoAvailable=" + IronSource.Agent.isRewardedVideoAvailable());
             // IronSource instance names are fixed strings mapped from the placement ids; unknown

@@ -47,6 +47,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
     private Tweener t1;
     private Tweener t2;
     private Tweener t3;
+    private Sequence reviveTween;
 
     static int times = 0;
 
@@ -66,6 +67,10 @@ public class GameSettlementView2 : View<GameSettlementView2>
         if (t3 != null)
         {
             t3.Kill();
+        }
+        if (reviveTween != null)
+        {
+            reviveTween.Kill();
         }
 	}
  
@@ -140,7 +145,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
 
         reviveGO.transform.localScale = Vector3.one* 0.95f;
         // Endless pulse between 0.95 and 1.05 scale, 0.3 s each way.
-        DOTween.Sequence().Append(reviveGO.transform.DOScale(Vector3.one * 1.05f, 0.3f)).Append(reviveGO.transform.DOScale(Vector3.one * 0.95f, 0.3f)).SetLoops(-1);
+        reviveTween = DOTween.Sequence().Append(reviveGO.transform.DOScale(Vector3.one * 1.05f, 0.3f)).Append(reviveGO.transform.DOScale(Vector3.one * 0.95f, 0.3f)).SetLoops(-1);
 
         LORVOTEC.SubmitScore("YOUR_LEADERBOARD_ID", GameData.BBTMaxScore);
     }
@@ -260,8 +265,6 @@ public class GameSettlementView2 : View<GameSettlementView2>
 
         // 复活成功（需要统计）
         AppUtils.Instance.UploadStatistic("复活成功", AppUtils.OperateType.CLICK);
-
-        Analysis.LogDeathAdSuccess();
 
         Analysis.LogDeathAdSuccess();
         // 移除结算页面，复活

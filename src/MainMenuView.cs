@@ -207,8 +207,6 @@ public class MainMenuView : View<MainMenuView>
 
         Analysis.LogMainADSuccessEvent();
 
-        Analysis.LogMainADSuccessEvent();
-
         GameData.ChangeCoin(20);
 
         // Stores the date only, so the reward comes back at local midnight.

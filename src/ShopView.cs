@@ -151,7 +151,8 @@ public class ShopView : View<ShopView>
 		{
 			if (cnt >= 60)
 			{
-                cnt = 0;
+                // This second already counts toward the next minute.
+                cnt = 1;
 
                 // The video unlocks when the wait reaches 1 minute, not at 0.
                 if (GameData.RemainHour == 0 && GameData.RemainMinute == 1)

@@ -91,7 +91,7 @@ public class SoundManager : MonoBehaviour
     {
         get
         {
-            // The music flag is only stored here; CheckBGM and Play never read it.
+            // Off mutes the music in CheckBGM; Play does not read it.
             if (PlayerPrefs.GetInt("MusicState", 1) > 0)
                 return true;
             else
@@ -184,7 +184,7 @@ public class SoundManager : MonoBehaviour
     {
         if (BGMAS != null)
         {
-            if (SoundState && SoundValue > 0)
+            if (SoundState && MusicState && SoundValue > 0)
             {            
                 // Music runs at 80% of the effect volume: step 10 gives 0.8, step 5 gives 0.4.
                 BGMAS.volume = ((SoundValue / 10f) * 0.8f);
