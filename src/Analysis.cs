@@ -40,7 +40,7 @@ public class Analysis : MonoBehaviour
         set { PlayerPrefs.SetFloat("backupGameTime", value); }
     }
 
-    public static bool IsPalying = false;
+    public static bool IsPlaying = false;
 
     public static float startGameTime;
 
@@ -162,7 +162,7 @@ public class Analysis : MonoBehaviour
     public static void LogGameSwitchEvent()
     {
         // Only counts a switch away from the app while a game is in progress.
-        if (IsPalying)
+        if (IsPlaying)
         {
             FB.LogAppEvent("GameSwitch");
         }
@@ -228,7 +228,7 @@ public class Analysis : MonoBehaviour
     /// <summary>
     /// 首页广告可播放
     /// </summary>
-    public static void LogMainADAvaiableEvent()
+    public static void LogMainADAvailableEvent()
     {
         FB.LogAppEvent("MainADAvaiable");
     }

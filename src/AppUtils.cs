@@ -24,7 +24,7 @@ public class AppUtils : MonoBehaviour
     /// <summary>
     /// 是否是测试环境
     /// </summary>
-    private bool isTset = false;
+    private bool isTest = false;
 
     /// <summary>
     /// Placeholder credentials; ad and analytics calls need the real key and ids.
@@ -120,7 +120,7 @@ public class AppUtils : MonoBehaviour
         int gameId = 43;
         // 999 marks the test environment, 1 release.
         int testOrRelease = 999;
-        if (!isTset)
+        if (!isTest)
         {
             testOrRelease = 1;
         }
@@ -222,7 +222,7 @@ public class AppUtils : MonoBehaviour
     /// Remembers the placement so later IronSource callbacks, which do not carry it, know which
     /// screen is waiting.
     /// </summary>
-    public void LoadVedio(string placementId)
+    public void LoadVideo(string placementId)
     {
         currentPlacement = placementId;
         if (AD_MODE && batActivity != null)
@@ -231,7 +231,7 @@ public class AppUtils : MonoBehaviour
         }
     }
 
-    public void PlayVedio(string placementId)
+    public void PlayVideo(string placementId)
     {
         if (AD_MODE && batActivity != null)
         {
@@ -394,7 +394,7 @@ public class AppUtils : MonoBehaviour
         if (!available&&!lastStatus)
         {
             AD_MODE = true;
-            LoadVedio(currentPlacement);
+            LoadVideo(currentPlacement);
         }
         lastStatus = available;
         Debug.Log("RewardedVideoAvailabilityChangedEvent: available=" + available);

@@ -44,9 +44,9 @@ public class GameSettlementView2 : View<GameSettlementView2>
     public Image soundImage;
 
 
-    private Tweener t1;
-    private Tweener t2;
-    private Tweener t3;
+    private Tweener scoreTween;
+    private Tweener roundTween;
+    private Tweener comboTween;
     private Sequence reviveTween;
 
     static int times = 0;
@@ -56,17 +56,17 @@ public class GameSettlementView2 : View<GameSettlementView2>
 
     void OnDestroy()
     {
-        if (t1 != null)
+        if (scoreTween != null)
         {
-            t1.Kill();
+            scoreTween.Kill();
         }
-        if (t2 != null)
+        if (roundTween != null)
         {
-            t2.Kill();
+            roundTween.Kill();
         }
-        if (t3 != null)
+        if (comboTween != null)
         {
-            t3.Kill();
+            comboTween.Kill();
         }
         if (reviveTween != null)
         {
@@ -115,18 +115,18 @@ public class GameSettlementView2 : View<GameSettlementView2>
         int t_currentScore = 0;
         // Each counter tweens from 0 to the final value in 1.2 s; the tweens are kept so OnDestroy
         // can kill them before the labels go away.
-        t1 = DOTween.To(() => t_currentScore, x => t_currentScore = x, GameControl2.Score, 1.2f).OnUpdate(() => {
+        scoreTween = DOTween.To(() => t_currentScore, x => t_currentScore = x, GameControl2.Score, 1.2f).OnUpdate(() => {
             currentScore.text = "" + t_currentScore;
         });
 
-        int t_curreRound = 0;
-        t2 = DOTween.To(() => t_curreRound, (x) => t_curreRound = x, GameControl2.Round, 1.2f).OnUpdate(() => {
-            currentRound.text = "" + t_curreRound;
+        int t_currentRound = 0;
+        roundTween = DOTween.To(() => t_currentRound, (x) => t_currentRound = x, GameControl2.Round, 1.2f).OnUpdate(() => {
+            currentRound.text = "" + t_currentRound;
         });
 
-        int t_curreCombo = 0;
-        t3 = DOTween.To(() => t_curreCombo, (x) => t_curreCombo = x, GameControl2.Combo, 1.2f).OnUpdate(() => {
-            currentCombo.text = "" + t_curreCombo;
+        int t_currentCombo = 0;
+        comboTween = DOTween.To(() => t_currentCombo, (x) => t_currentCombo = x, GameControl2.Combo, 1.2f).OnUpdate(() => {
+            currentCombo.text = "" + t_currentCombo;
         });
 
         // Only one revive per run: once revived, only restart and home are shown.
@@ -235,7 +235,7 @@ public class GameSettlementView2 : View<GameSettlementView2>
     public void AdReward()
     {
         // 弹出广告
-        AppUtils.Instance.PlayVedio(AppUtils.death_video_id);
+        AppUtils.Instance.PlayVideo(AppUtils.death_video_id);
     }
 
     public void OnReward()
@@ -297,6 +297,6 @@ public class GameSettlementView2 : View<GameSettlementView2>
             Analysis.LogDeathAdAvailable();
         }
 
-        AppUtils.Instance.PlayVedio(AppUtils.death_video_id);
+        AppUtils.Instance.PlayVideo(AppUtils.death_video_id);
     }
 }

@@ -21,7 +21,7 @@ public class GameView2 : View<GameView2>
         AppUtils.Instance.HideBanner(AppUtils.game_banner_id);
         LORVOTEC.ShowBanner(false);
 
-        Analysis.IsPalying = false;
+        Analysis.IsPlaying = false;
     }
 
 	// Use this for initialization
@@ -34,12 +34,12 @@ public class GameView2 : View<GameView2>
         Analysis.LogStartGame();//游戏开始事件
 
         // The revive video is preloaded at game start so it can be ready on the game-over screen.
-        AppUtils.Instance.LoadVedio(AppUtils.death_video_id);
+        AppUtils.Instance.LoadVideo(AppUtils.death_video_id);
 
         AppUtils.Instance.LoadBanner(AppUtils.game_banner_id);
         LORVOTEC.ShowBanner(true);
 
-        Analysis.IsPalying = true;
+        Analysis.IsPlaying = true;
 	}
 
 	// Update is called once per frame

@@ -50,7 +50,7 @@ public class MainMenuView : View<MainMenuView>
         // The main-menu video is preloaded only while the timed video reward is available.
         if (GameData.VideoAvailable == 1)
         {
-            AppUtils.Instance.LoadVedio(AppUtils.main_video_id);
+            AppUtils.Instance.LoadVideo(AppUtils.main_video_id);
         }
 
 		Refresh();
@@ -192,10 +192,10 @@ public class MainMenuView : View<MainMenuView>
         {
             AppUtils.Instance.UploadStatistic("首页广告可播放", AppUtils.OperateType.CLICK);
 
-            Analysis.LogMainADAvaiableEvent();
+            Analysis.LogMainADAvailableEvent();
         }
 
-        AppUtils.Instance.PlayVedio(AppUtils.main_video_id);
+        AppUtils.Instance.PlayVideo(AppUtils.main_video_id);
 	}
 
 	/// <summary>

@@ -11,7 +11,7 @@ public class MyCanvas : MonoBehaviour
     /// <summary>
     /// 打开过的View，每个View在Start里压入，和Views一一对应
     /// </summary>
-    public Stack<ViewInfo> Histroy = new Stack<ViewInfo>();
+    public Stack<ViewInfo> History = new Stack<ViewInfo>();
     public Stack<BaseView> Views = new Stack<BaseView>();
 
     void Awake()
@@ -41,7 +41,7 @@ public class MyCanvas : MonoBehaviour
     /// </summary>
     public void RemoveCurrentView()
     {
-        Histroy.Pop();
+        History.Pop();
         Destroy(Views.Pop().gameObject);
         if (Views.Count > 0)
         {

@@ -48,7 +48,7 @@ public class ShopView : View<ShopView>
 
         if (GameData.VideoAvailable == 1)
         {
-            AppUtils.Instance.LoadVedio(AppUtils.shop_video_id);
+            AppUtils.Instance.LoadVideo(AppUtils.shop_video_id);
         }
 
         StartCoroutine(CountDown());
@@ -76,7 +76,7 @@ public class ShopView : View<ShopView>
             RemainTime();
             if (GameData.VideoAvailable == 1)
             {
-                AppUtils.Instance.LoadVedio(AppUtils.shop_video_id);
+                AppUtils.Instance.LoadVideo(AppUtils.shop_video_id);
             }
             Refresh();
         }
@@ -118,14 +118,14 @@ public class ShopView : View<ShopView>
 
 	public void RemainTime()
 	{
-        long m = System.DateTime.Now.Ticks - long.Parse(GameData.LastDate);
+        long ticks = System.DateTime.Now.Ticks - long.Parse(GameData.LastDate);
         // 600,000,000 ticks make one minute (10,000,000 per second), so 90 s away takes off 1
         // minute.
-        min = (int)(m / 600000000);
+        min = (int)(ticks / 600000000);
 
         // Example: 3h 59m left with 30 minutes away gives 239 - 30 = 209, stored as 3h 29m.
-        int minut = GameData.RemainHour * 60 + GameData.RemainMinute - min;
-        if (minut <= 0)
+        int remainMinutes = GameData.RemainHour * 60 + GameData.RemainMinute - min;
+        if (remainMinutes <= 0)
         {
             // 可用
             GameData.VideoAvailable = 1;
@@ -133,8 +133,8 @@ public class ShopView : View<ShopView>
         else
         {
             // 计算值有部分误差
-            GameData .RemainHour = minut / 60;
-            GameData.RemainMinute = minut % 60;
+            GameData .RemainHour = remainMinutes / 60;
+            GameData.RemainMinute = remainMinutes % 60;
 
             SetTime();
         }
@@ -215,7 +215,7 @@ public class ShopView : View<ShopView>
             Analysis.LogShopADAvailableEvent();
         }
 
-        AppUtils.Instance.PlayVedio(AppUtils.shop_video_id);
+        AppUtils.Instance.PlayVideo(AppUtils.shop_video_id);
     }
 
     public void OnReward()

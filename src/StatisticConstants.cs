@@ -26,7 +26,7 @@ public class StatisticConstants
 
     public const string SHOP_PROP_CLICK = "商城中任意道具点击";
 
-    public const string SHOP_PROP_BUG_SUCCESS = "商城道具购买成功";
+    public const string SHOP_PROP_BUY_SUCCESS = "商城道具购买成功";
 
     public const string SHOP_AD_CLICK = "商城广告点击";
 

@@ -19,11 +19,11 @@ public class TestCase : MonoBehaviour
         if (GUI.Button(new Rect(150, 100, 500, 100), "LoadVedio", style))
         {
             // Load should be pressed before play so a video is ready.
-            AppUtils.Instance.LoadVedio(AppUtils.shop_video_id);
+            AppUtils.Instance.LoadVideo(AppUtils.shop_video_id);
         }
         if (GUI.Button(new Rect(150, 300, 500, 100), "PlayVedio", style))
         {
-            AppUtils.Instance.PlayVedio(AppUtils.shop_video_id);
+            AppUtils.Instance.PlayVideo(AppUtils.shop_video_id);
         }
         if (GUI.Button(new Rect(150, 500, 500, 100), "loadBanner", style))
         {

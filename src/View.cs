@@ -36,7 +36,7 @@ public class View<T> : BaseView where T : class
     {
         // The view is pushed on both stacks in Start, after Awake, so it is fully set up before
         // return navigation can reach it.
-        MyCanvas.Main.Histroy.Push(View<T>.Info);
+        MyCanvas.Main.History.Push(View<T>.Info);
         MyCanvas.Main.Views.Push(this);
     }
 

@@ -59,10 +59,10 @@ public class AdsTests
 
         // A second reward within a second is dropped.
         GameData.VideoAvailable = 1;
-        AppUtils.Instance.PlayVedio(AppUtils.shop_video_id);
+        AppUtils.Instance.PlayVideo(AppUtils.shop_video_id);
         Assert.Equal(20, GameData.Coin);
 
-        AppUtils.Instance.PlayVedio("other");
+        AppUtils.Instance.PlayVideo("other");
         Assert.Contains("showRewardedVideo DefaultRewardedVideo", Scene.Output);
     }
 

@@ -15,7 +15,7 @@ static class Scene
     {
         Engine.Reset();
         Application.platform = platform;
-        Analysis.IsPalying = Analysis.IsUseRevive = false;
+        Analysis.IsPlaying = Analysis.IsUseRevive = false;
         prefs?.Invoke();
         output = new StringWriter();
         Console.SetOut(output);
