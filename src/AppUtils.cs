@@ -410,10 +410,9 @@ public class AppUtils : MonoBehaviour
 
     long lastTime = 0;
     /// <summary>
-    /// 10,000,000 ticks is one second; rewards arriving within a second of the last one are dropped
-    /// as duplicates.
+    /// Rewards arriving within a second of the last one are dropped as duplicates.
     /// </summary>
-    long interval = 10000000;
+    long interval = TimeSpan.TicksPerSecond;
     /// <summary>
     /// Rewarded video
     /// </summary>

@@ -119,9 +119,8 @@ public class ShopView : View<ShopView>
 	public void RemainTime()
 	{
         long ticks = System.DateTime.Now.Ticks - long.Parse(GameData.LastDate);
-        // 600,000,000 ticks make one minute (10,000,000 per second), so 90 s away takes off 1
-        // minute.
-        min = (int)(ticks / 600000000);
+        // Whole minutes away, so 90 s away takes off 1 minute.
+        min = (int)(ticks / TimeSpan.TicksPerMinute);
 
         // Example: 3h 59m left with 30 minutes away gives 239 - 30 = 209, stored as 3h 29m.
         int remainMinutes = GameData.RemainHour * 60 + GameData.RemainMinute - min;
@@ -133,7 +132,7 @@ public class ShopView : View<ShopView>
         else
         {
             // 计算值有部分误差
-            GameData .RemainHour = remainMinutes / 60;
+            GameData.RemainHour = remainMinutes / 60;
             GameData.RemainMinute = remainMinutes % 60;
 
             SetTime();
