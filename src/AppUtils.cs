@@ -462,19 +462,16 @@ public class AppUtils : MonoBehaviour
 
     public bool IsAdPlayable(string placementId)
     {
-        bool isPlayable = false;
         // Checks the native controller, not the activity, so availability can be asked even when
         // play would be skipped.
         if (AD_MODE && adController != null)
         {
-            isPlayable = adController.CallStatic<bool>("isAdPlayable", placementId);
+            return adController.CallStatic<bool>("isAdPlayable", placementId);
         }
         else
         {
-            isPlayable = IronSource.Agent.isRewardedVideoAvailable();
+            return IronSource.Agent.isRewardedVideoAvailable();
         }
-
-        return isPlayable;
     }
 
     /// <summary>

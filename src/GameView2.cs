@@ -44,7 +44,7 @@ public class GameView2 : View<GameView2>
 
 	// Update is called once per frame
 	void Update () {
-        coinText.text = GameData.Coin.ToString(); ;
+        coinText.text = GameData.Coin.ToString();
 
         bestScoreText.text = GameData.BBTMaxRound.ToString();
         // The format string goes through LanguageManager, so translations must keep the {0}

@@ -33,7 +33,7 @@ public partial class LORVOTEC : MonoBehaviour
 
     void OnApplicationPause(bool pause)
     {
-        if (pause == true)
+        if (pause)
         {
 
         }

@@ -12,15 +12,15 @@ public class View<T> : BaseView where T : class
 
     protected void OnDestroy()
     {
-        View<T>.Current = null;
+        Current = null;
     }
 
     protected void Awake()
     {
         base.Awake();
         // Current points to the newest instance; OnDestroy sets it back to null.
-        View<T>.Current = base.GetComponent<T>();
-        base.transform.SetParent(MyCanvas.Main.transform, false);
+        Current = GetComponent<T>();
+        transform.SetParent(MyCanvas.Main.transform, false);
     }
 
     protected void OnApplicationPause(bool pause)
@@ -36,7 +36,7 @@ public class View<T> : BaseView where T : class
     {
         // The view is pushed on both stacks in Start, after Awake, so it is fully set up before
         // return navigation can reach it.
-        MyCanvas.Main.History.Push(View<T>.Info);
+        MyCanvas.Main.History.Push(Info);
         MyCanvas.Main.Views.Push(this);
     }
 
@@ -44,7 +44,7 @@ public class View<T> : BaseView where T : class
     {
         // Always makes a new instance from the prefab; Current then points to it.
         Create();
-        return View<T>.Current;
+        return Current;
     }
 
     protected static void Create()
